@@ -9,8 +9,8 @@ using Xunit;
 /// </summary>
 public class GameTests
 {
-    public static Counter Counter => GameObject.Find("Counter").GetComponent<Counter>();
-    static ManageScene Screens => GameObject.Find("ManageScene").GetComponent<ManageScene>();
+    static Counter Counter => Scenes.LevelCounter;
+    static ManageScene Screens => Scenes.Screens;
 
     [Fact]
     public void LevelSetupSetsTheCounterFromTheSceneName()
