@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Scenes;
@@ -89,5 +90,156 @@ public class EnemyTests
         ally.die();
         Assert.Equal(4, LevelCounter.Terrorist);
         Assert.True(LostAfterSequence());
+    }
+}
+
+public class VehicleAndBomberTests
+{
+    static int HumanHealth(GameObject person) => person.transform.FindChild("Body").GetComponent<HealthOfHuman>().health;
+
+    [Fact]
+    public void JeepDrivesToItsStopAndFiresEveryHalfSecondUntilItsGunnerDies()
+    {
+        Level.Load("Level1");
+        GameObject jeep = At("Jeep", new Vector3(30, 0, 0), typeof(SphereCollider), typeof(NavMeshAgent));
+        Level.Child("MuzzleFlash", jeep).AddComponent<MeshRenderer>();
+        Level.Child("LookAt", jeep);
+        GameObject terrorists = Level.Child("Terrorists", jeep);
+        for (int i = 0; i < 5; i++)
+        {
+            Level.Child(i.ToString(), terrorists).AddComponent<Animator>().gameObject.AddComponent<ManOnJeep>();
+        }
+        Jeep car = jeep.AddComponent<Jeep>();
+        car.terrorist = Jeep.Terrorist.Terrorist_3;
+        car.CarStopPostionGO = Trigger<JeepLocation>(new Vector3(20, 0, 0));
+        car.TargetGO = Player;
+        car.SniperBullet = Prefab("Bullet");
+        Engine.Run(0.1f);
+        Assert.Equal(new[] { false, false, true, false, false }, new[] { "0", "1", "2", "3", "4" }.Select(n => terrorists.transform.FindChild(n).gameObject.activeSelf));
+        Assert.True(RunUntil(() => LevelCounter.GetHealth() < 100, 4));
+        Assert.True(jeep.transform.position.x < 21.6f);
+        Assert.Equal(95, LevelCounter.GetHealth());
+        Assert.True(GameObject.Find("Bullet(Clone)"));
+        Assert.Equal("MachineGunFire", jeep.GetComponent<AudioSource>().clip.name);
+        Engine.Run(1.2f);
+        Assert.Equal(85, LevelCounter.GetHealth());
+        terrorists.transform.FindChild("2").GetComponent<ManOnJeep>().Die();
+        Engine.Run(2);
+        Assert.Equal((85, 3), (LevelCounter.GetHealth(), LevelCounter.Terrorist));
+    }
+
+    [Fact]
+    public void SuicideBomberBlastsOnceAtHisTargetHarmingWhatIsWithinTen()
+    {
+        Level.Load("Level1");
+        GameObject near = Person("Near", new Vector3(8, 0, 3));
+        near.transform.FindChild("Body").gameObject.AddComponent<HealthOfHuman>();
+        GameObject far = Person("Far", new Vector3(20, 0, 0));
+        far.transform.FindChild("Body").gameObject.AddComponent<HealthOfHuman>();
+        HealthOfObject wall = At("Wall", new Vector3(6, 0, 5), typeof(HealthOfObject)).GetComponent<HealthOfObject>();
+        Terrorist2 bomber = Person("Bomber", new Vector3(15, 0, 0), typeof(NavMeshAgent), typeof(Animator)).AddComponent<Terrorist2>();
+        bomber.SuicideBomberTarget = Trigger<TerroristLocation>(new Vector3(5, 0, 0));
+        bomber.Explosion = Prefab("Explosion");
+        Assert.True(RunUntil(() => GameObject.Find("Explosion(Clone)"), 6));
+        Assert.True(bomber.transform.position.x < 6.1f);
+        Assert.Equal("Explosion", bomber.GetComponent<AudioSource>().clip.name);
+        Assert.Equal((3, 3), (LevelCounter.Terrorist, LevelCounter.Enemy));
+        Assert.Equal((0, 100, 80, 20), (HumanHealth(near), HumanHealth(far), wall.health, Player.GetComponent<HealthOfPlayer>().health));
+        bomber.Die();
+        Assert.Equal(3, LevelCounter.Terrorist);
+
+        // Shot before the blast, he counts once.
+        Level.Load("Level1");
+        bomber = Person("Bomber", new Vector3(15, 0, 0), typeof(NavMeshAgent), typeof(Animator)).AddComponent<Terrorist2>();
+        bomber.SuicideBomberTarget = Trigger<TerroristLocation>(new Vector3(5, 0, 0));
+        Engine.Run(0.1f);
+        bomber.Die();
+        bomber.Die();
+        Assert.Equal(3, LevelCounter.Terrorist);
+    }
+}
+
+public class AllyAndProjectileTests
+{
+    [Fact]
+    public void HelicopterPassengerVanishesWithHisPointAndLosesWhenKilled()
+    {
+        Level.Load("Level1");
+        GameObject point = Trigger<TerroristLocation>(new Vector3(5, 0, 0));
+        HelicopterPassenger passenger = Person("Passenger", new Vector3(10, 0, 0), typeof(NavMeshAgent), typeof(Animator)).AddComponent<HelicopterPassenger>();
+        passenger.HelicopterPoint = point;
+        Engine.Run(1.5f);
+        Assert.True(passenger && point);
+        Engine.Run(1);
+        Assert.False(passenger || point);
+        Assert.False(LostAfterSequence());
+
+        Level.Load("Level1");
+        passenger = Person("Passenger", new Vector3(10, 0, 0), typeof(NavMeshAgent), typeof(Animator)).AddComponent<HelicopterPassenger>();
+        passenger.HelicopterPoint = Trigger<TerroristLocation>(new Vector3(5, 0, 0));
+        Engine.Run(0.1f);
+        passenger.die();
+        Assert.True(LostAfterSequence());
+    }
+
+    [Fact]
+    public void HumanHealthAtZeroKillsItsGunManOrItsMajor()
+    {
+        Level.Load("Level1");
+        GunMan gunMan = Level.AddGunMan(GunMan.Gun.Rifle, new Vector3(20, 0, 0), new Vector3(100, 0, 0), Player);
+        GameObject major = Person("Major", new Vector3(-20, 0, 0), typeof(Animator), typeof(StandingMajor));
+        HealthOfHuman majorBody = major.transform.FindChild("Body").gameObject.AddComponent<HealthOfHuman>();
+        Engine.Run(0.1f);
+        HealthOfHuman gunManBody = gunMan.transform.FindChild("Body").GetComponent<HealthOfHuman>();
+        gunManBody.decrease(60);
+        Assert.Equal(4, LevelCounter.Terrorist);
+        gunManBody.decrease(40);
+        Assert.Equal(3, LevelCounter.Terrorist);
+        Assert.False(LostAfterSequence());
+        majorBody.decrease(100);
+        Assert.True(major.GetComponent<Animator>().GetBool("Die"));
+        Assert.True(LostAfterSequence());
+    }
+
+    [Fact]
+    public void EnemyEnteringItsTargetLosesTheGame()
+    {
+        Level.Load("Level1");
+        Trigger<EnemyLocation>(new Vector3(5, 0, 0));
+        GameObject enemy = At("Enemy", new Vector3(10, 0, 0), typeof(SphereCollider), typeof(NavMeshAgent), typeof(Enemy));
+        enemy.tag = "Enemy";
+        enemy.GetComponent<NavMeshAgent>().SetDestination(new Vector3(5, 0, 0));
+        Engine.Run(2);
+        Assert.True(LostAfterSequence());
+    }
+
+    [Fact]
+    public void RocketsExplodeOnImpactAndSniperBulletsAreGone()
+    {
+        Level.Load("Level1");
+        At("Ground", new Vector3(0, 0, 10), typeof(SphereCollider)).GetComponent<SphereCollider>().radius = 1;
+        GameObject rocketPrefab = Prefab("Rocket", typeof(RocketBullet), typeof(Rigidbody));
+        rocketPrefab.GetComponent<RocketBullet>().Explosion = Prefab("Explosion");
+        GameObject bullet = (GameObject)Object.Instantiate(Prefab("Bullet", typeof(SniperBullet), typeof(Rigidbody)), new Vector3(0, 3, 10), Quaternion.identity);
+        GameObject rocket = (GameObject)Object.Instantiate(rocketPrefab, new Vector3(0, 3, 10), Quaternion.identity);
+        Engine.Run(0.1f);
+        AudioSource sound = rocket.GetComponent<AudioSource>();
+        Assert.True(RunUntil(() => !rocket, 1));
+        Assert.False(bullet);
+        GameObject explosion = GameObject.Find("Explosion(Clone)");
+        Assert.True(explosion);
+        Assert.True(sound.isPlaying);
+        Assert.Equal("Explosion", sound.clip.name);
+        Engine.Run(3);
+        Assert.False(explosion);
+
+        // A CharacterController's hit explodes the same way, with no sound.
+        rocket = (GameObject)Object.Instantiate(rocketPrefab, new Vector3(0, 30, 10), Quaternion.identity);
+        Engine.Run(0.1f);
+        rocket.SendMessage("OnControllerColliderHit", new ControllerColliderHit());
+        Engine.Run(0.02f);
+        Assert.False(rocket);
+        Assert.True(GameObject.Find("Explosion(Clone)"));
+        Assert.False(rocket.GetComponent<AudioSource>().isPlaying);
     }
 }
