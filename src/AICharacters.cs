@@ -301,12 +301,19 @@ public class AICharacters : MonoBehaviour
                     {
                         if (locations.Length > 1)
                         {
-                            // Without repeatLocations, nextLocation is left past the end here.
+                            // Past the last waypoint the route loops with repeatLocations, and
+                            // without it the route has ended: the pedestrian stops and idles there.
                             if (nextLocation > locations.Length - 1)
                             {
                                 if (repeatLocations)
                                 {
                                     nextLocation = 0;
+                                }
+                                else
+                                {
+                                    agent.Stop();
+                                    Idle();
+                                    return;
                                 }
                             }
 
