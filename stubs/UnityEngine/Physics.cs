@@ -35,7 +35,6 @@ namespace UnityEngine
     public class Collision
     {
         public Collider collider;
-        public GameObject gameObject => collider.gameObject;
     }
 
     public class ControllerColliderHit { }
@@ -56,7 +55,7 @@ namespace UnityEngine
     {
         internal static readonly HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 
-        static IEnumerable<T> Active<T>() where T : Component =>
+        static List<T> Active<T>() where T : Component =>
             Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList();
 
         /// <summary>
@@ -108,7 +107,7 @@ namespace UnityEngine
                     body.transform.position = body.transform.position + move;
                 }
             }
-            List<Collider> colliders = Active<Collider>().ToList();
+            List<Collider> colliders = Active<Collider>();
             var now = new HashSet<(Collider, Collider)>();
             foreach (Collider trigger in colliders.Where(c => c.isTrigger))
             {
