@@ -156,12 +156,7 @@ namespace UnityEngine
         /// </summary>
         internal static void Load(string name)
         {
-            foreach (GameObject g in objects)
-            {
-                g.destroyed = true;
-                g.components.ForEach(c => c.destroyed = true);
-            }
-            objects.Clear();
+            objects.ToList().ForEach(DestroyNow);
             routines.Clear();
             invokes.Clear();
             destroys.Clear();
