@@ -135,7 +135,7 @@ public class GameManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// The flag lets only the first loss start the fade sequence.
+    /// The flag lets only the first loss or win start the fade sequence.
     /// </summary>
     public void gameOver()
     {
@@ -147,7 +147,7 @@ public class GameManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// A win also skips the sequence once a loss has begun, but it does not set the flag itself.
+    /// A win also skips the sequence once a loss or win has begun, and sets the flag itself.
     /// </summary>
     public void gameWin()
     {
@@ -155,6 +155,7 @@ public class GameManager : MonoBehaviour {
         {
             StartCoroutine("WaitForFade", "win");
         }
+        statusGameOver = true;
     }
 
     /// <summary>

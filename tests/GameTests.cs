@@ -42,11 +42,17 @@ public class GameTests
         Engine.Run(0.2f);
         Assert.Equal(60, Screens.playerCamera.fieldOfView);
         Assert.True(Screens.playerScreen.activeSelf);
+        // A second win or a loss during the sequence starts no sequence of its own.
+        Screens.playerCamera.fieldOfView = 20;
+        Counter.ShootTerrorist();
+        Counter.BombBlast();
         Engine.Run(2);
         Assert.False(Screens.playerScreen.activeSelf);
         Assert.False(Screens.winScreen.activeSelf);
         Engine.Run(1);
         Assert.True(Screens.winScreen.activeSelf);
+        Engine.Run(2);
+        Assert.Equal(20, Screens.playerCamera.fieldOfView);
         Assert.False(Screens.loseScreen.activeSelf);
     }
 
