@@ -570,8 +570,8 @@ public class GunMan : MonoBehaviour
                 SMGGunGO.transform.localEulerAngles = new Vector3(173.082f, -264.452f, -355.489f);
             }else
             {
-                SniperGunGO.transform.localPosition = new Vector3(0.035f, 0.275f, -0.022f);
-                SniperGunGO.transform.localEulerAngles = new Vector3(103.772f, -143.576f, -63.896f);
+                SMGGunGO.transform.localPosition = new Vector3(-0.0435f, 0.1245f, 0.0331f);
+                SMGGunGO.transform.localEulerAngles = new Vector3(173.082f, -264.452f, -355.489f);
             }
         }else // Rifle
         {

@@ -51,6 +51,9 @@ public class EnemyTests
                 Assert.Equal(100 - (human ? onHuman : onObject), Health());
                 Assert.Equal(gun == GunMan.Gun.Sniper, GameObject.Find("SniperBullet(Clone)"));
                 Assert.Equal(gun == GunMan.Gun.RPG, GameObject.Find("RocketBullet(Clone)"));
+                // Firing moves the shown gun into its firing pose and leaves the hidden ones.
+                Assert.Equal(gun == GunMan.Gun.Sniper, !gunMan.SniperGunGO.transform.localPosition.Equals(Vector3.zero));
+                Assert.True(gun != GunMan.Gun.SMG || gunMan.SMGGunGO.transform.localRotation.Equals(Quaternion.Euler(173.082f, -264.452f, -355.489f)));
             }
         }
     }
