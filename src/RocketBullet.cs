@@ -16,8 +16,8 @@ public class RocketBullet : MonoBehaviour
         obj = (GameObject)Instantiate(Explosion, transform.position, Quaternion.identity);
         Destroy(obj, 3);
         Destroy(this.gameObject);
-        AS.clip = ExplosionSound;
-        AS.Play();
+        // Played at the rocket's place on its own object, so the sound outlives the rocket.
+        AudioSource.PlayClipAtPoint(ExplosionSound, transform.position, AS.volume);
     }
 
     /// <summary>

@@ -226,11 +226,12 @@ public class AllyAndProjectileTests
         GameObject bullet = (GameObject)Object.Instantiate(Prefab("Bullet", typeof(SniperBullet), typeof(Rigidbody)), new Vector3(0, 3, 10), Quaternion.identity);
         GameObject rocket = (GameObject)Object.Instantiate(rocketPrefab, new Vector3(0, 3, 10), Quaternion.identity);
         Engine.Run(0.1f);
-        AudioSource sound = rocket.GetComponent<AudioSource>();
         Assert.True(RunUntil(() => !rocket, 1));
         Assert.False(bullet);
         GameObject explosion = GameObject.Find("Explosion(Clone)");
         Assert.True(explosion);
+        // The explosion sound plays on after the rocket is gone.
+        AudioSource sound = GameObject.Find("One shot audio").GetComponent<AudioSource>();
         Assert.True(sound.isPlaying);
         Assert.Equal("Explosion", sound.clip.name);
         Engine.Run(3);
@@ -243,6 +244,6 @@ public class AllyAndProjectileTests
         Engine.Run(0.02f);
         Assert.False(rocket);
         Assert.True(GameObject.Find("Explosion(Clone)"));
-        Assert.False(rocket.GetComponent<AudioSource>().isPlaying);
+        Assert.Single(Object.FindObjectsOfType(typeof(AudioSource)), s => ((AudioSource)s).isPlaying);
     }
 }

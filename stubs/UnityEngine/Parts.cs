@@ -64,6 +64,19 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
 
         public void Play() => isPlaying = clip;
+
+        /// <summary>
+        /// Plays the clip from a new object at position; here sounds never end, so it stays.
+        /// </summary>
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)
+        {
+            GameObject g = new GameObject("One shot audio");
+            g.transform.position = position;
+            AudioSource source = g.AddComponent<AudioSource>();
+            source.clip = clip;
+            source.volume = volume;
+            source.Play();
+        }
     }
 
     public class MeshRenderer : Component
