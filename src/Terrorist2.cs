@@ -114,6 +114,11 @@ public class Terrorist2 : MonoBehaviour
         gameObject.GetComponent<Animator>().SetBool("Blast", true);
         // Waits the fractional part of the current animation cycle, taken as seconds.
         yield return new WaitForSeconds(gameObject.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).normalizedTime % 1);
+        // Shot during the wait, the bomber has died and been counted: there is no blast.
+        if (dead)
+        {
+            yield break;
+        }
         dead = true;
         gameObject.GetComponent<Animator>().SetBool("Die", true);
         GameObject exp = (GameObject)Instantiate(Explosion, transform.position, Quaternion.identity);

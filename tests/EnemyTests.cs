@@ -159,6 +159,17 @@ public class VehicleAndBomberTests
         bomber.Die();
         bomber.Die();
         Assert.Equal(3, LevelCounter.Terrorist);
+
+        // Shot once at his target, before the blast, he counts once and does not blast.
+        Level.Load("Level1");
+        bomber = Person("Bomber", new Vector3(15, 0, 0), typeof(NavMeshAgent), typeof(Animator)).AddComponent<Terrorist2>();
+        bomber.SuicideBomberTarget = Trigger<TerroristLocation>(new Vector3(5, 0, 0));
+        bomber.Explosion = Prefab("Explosion");
+        Assert.True(RunUntil(() => bomber.GetComponent<Animator>().GetBool("Blast"), 6));
+        bomber.Die();
+        Engine.Run(0.1f);
+        Assert.Equal(3, LevelCounter.Terrorist);
+        Assert.False(GameObject.Find("Explosion(Clone)"));
     }
 }
 
