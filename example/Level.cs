@@ -13,9 +13,8 @@ public static class Level
     public static void Load(string name)
     {
         SceneManager.LoadScene(name);
-        // Counter comes first: its Start sets defaults that the level then overrides.
-        new GameObject("Counter").AddComponent<Counter>();
         new GameObject("GameManager").AddComponent<GameManager>();
+        new GameObject("Counter").AddComponent<Counter>();
         Fading fade = new GameObject("Fade").AddComponent<Fading>();
         fade.fadeSpeed = 0.8f;
         fade.fadeOutTexture = new Texture2D();

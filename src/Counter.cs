@@ -14,8 +14,8 @@ public class Counter : MonoBehaviour {
     public int SuicideBomber;
     public int Bullets;
 
-    //desired distance for player to remain isolated from the enemy
-    public int enemyAlertDistance;
+    //desired distance for player to remain isolated from the enemy; a level's setup overrides it
+    public int enemyAlertDistance = 15;
 
     /// <summary>
     /// A value of zero or below ends the game first and is then stored as 0, so health never reads
@@ -118,6 +118,5 @@ public class Counter : MonoBehaviour {
 	void Start () {
         GM = GameObject.Find("GameManager").GetComponent<GameManager>();
         health = 100;
-        enemyAlertDistance = 15;
     }
 }
