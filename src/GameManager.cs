@@ -168,8 +168,8 @@ public class GameManager : MonoBehaviour {
         manageScene.zoomOut();
         yield return new WaitForSeconds(2);
         manageScene.playerScreenOff();
-        float fadeTime = fade.BeginFade(1); // Fade Out
-        // BeginFade returns fadeSpeed, and that value is used here as the wait time in seconds.
+        // BeginFade returns fadeSpeed, so a full fade takes 1/fadeSpeed seconds.
+        float fadeTime = 1 / fade.BeginFade(1); // Fade Out
         yield return new WaitForSeconds(fadeTime);
         if (status == "win")
         {
@@ -179,7 +179,7 @@ public class GameManager : MonoBehaviour {
         {
             manageScene.gameOver();
         }
-        fadeTime = fade.BeginFade(-1); // Fade in
+        fadeTime = 1 / fade.BeginFade(-1); // Fade in
         yield return new WaitForSeconds(fadeTime);
     }
 }

@@ -49,7 +49,7 @@ public class GameTests
         Engine.Run(2);
         Assert.False(Screens.playerScreen.activeSelf);
         Assert.False(Screens.winScreen.activeSelf);
-        Engine.Run(1);
+        Engine.Run(1.2f);
         Assert.True(Screens.winScreen.activeSelf);
         Engine.Run(2);
         Assert.Equal(20, Screens.playerCamera.fieldOfView);
@@ -77,7 +77,7 @@ public class GameTests
         {
             Counter.ShootTerrorist();
         }
-        Engine.Run(2.5f);
+        Engine.Run(3);
         Assert.True(Screens.loseScreen.activeSelf);
         Engine.Run(4);
         Assert.Equal(20, Screens.playerCamera.fieldOfView);

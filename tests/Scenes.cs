@@ -11,11 +11,11 @@ static class Scenes
     public static GameObject Player => GameObject.Find("Player");
 
     /// <summary>
-    /// True once the lose screen is up: the loss sequence takes 3.8 s.
+    /// True once the lose screen is up: the loss sequence takes 1 + 2 + 1.25 s.
     /// </summary>
     public static bool LostAfterSequence()
     {
-        Engine.Run(4);
+        Engine.Run(4.5f);
         return Screens.loseScreen.activeSelf;
     }
 
