@@ -293,7 +293,7 @@ public class GunMan : MonoBehaviour
     {
         // The int overload excludes the maximum, so the delay is 1, 2 or 3 seconds.
         yield return new WaitForSeconds(Random.Range(1, 4));
-        if (enemyShootAvailable)
+        if (enemyShootAvailable && !dead)
         {
             Firing(Player.transform.position);
         }
