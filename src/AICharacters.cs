@@ -146,6 +146,8 @@ public class AICharacters : MonoBehaviour
 
         BriefcaseGO.transform.localPosition = new Vector3(-0.041f, 0.104f, -0.002f);
         BriefcaseGO.transform.localEulerAngles = new Vector3(36.889f, 57.65f, 195.563f);
+        // The supplier then walks without the briefcase walk.
+        Briefcase = false;
         GetComponent<Animation>().CrossFade("TakeBriefcase", 0.3f);
         yield return new WaitForSeconds(GetComponent<Animation>().GetClip("TakeBriefcase").length);
 
@@ -241,6 +243,10 @@ public class AICharacters : MonoBehaviour
         Cigarette.AddComponent(typeof(Rigidbody));
         Destroy(Cigarette, 5);
         yield return new WaitForSeconds(GetComponent<Animation>().GetClip("SmokingEnd").length);
+        if (alert || dead)
+        {
+            yield break;
+        }
         agent.Resume();
         Walk(safeLocation.transform.position);
     }
