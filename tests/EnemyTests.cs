@@ -100,6 +100,17 @@ public class VehicleAndBomberTests
 {
     static int HumanHealth(GameObject person) => person.transform.FindChild("Body").GetComponent<HealthOfHuman>().health;
 
+    /// <summary>
+    /// A bomber at x 15 sent to a target trigger at x 5.
+    /// </summary>
+    static Terrorist2 Bomber()
+    {
+        Terrorist2 bomber = Person("Bomber", new Vector3(15, 0, 0), typeof(NavMeshAgent), typeof(Animator)).AddComponent<Terrorist2>();
+        bomber.SuicideBomberTarget = Trigger<TerroristLocation>(new Vector3(5, 0, 0));
+        bomber.Explosion = Prefab("Explosion");
+        return bomber;
+    }
+
     [Fact]
     public void JeepDrivesToItsStopAndFiresEveryHalfSecondUntilItsGunnerDies()
     {
@@ -140,9 +151,7 @@ public class VehicleAndBomberTests
         GameObject far = Person("Far", new Vector3(20, 0, 0));
         far.transform.FindChild("Body").gameObject.AddComponent<HealthOfHuman>();
         HealthOfObject wall = At("Wall", new Vector3(6, 0, 5), typeof(HealthOfObject)).GetComponent<HealthOfObject>();
-        Terrorist2 bomber = Person("Bomber", new Vector3(15, 0, 0), typeof(NavMeshAgent), typeof(Animator)).AddComponent<Terrorist2>();
-        bomber.SuicideBomberTarget = Trigger<TerroristLocation>(new Vector3(5, 0, 0));
-        bomber.Explosion = Prefab("Explosion");
+        Terrorist2 bomber = Bomber();
         Assert.True(RunUntil(() => GameObject.Find("Explosion(Clone)"), 6));
         Assert.True(bomber.transform.position.x < 6.1f);
         Assert.Equal("Explosion", bomber.GetComponent<AudioSource>().clip.name);
@@ -153,8 +162,7 @@ public class VehicleAndBomberTests
 
         // Shot before the blast, he counts once.
         Level.Load("Level1");
-        bomber = Person("Bomber", new Vector3(15, 0, 0), typeof(NavMeshAgent), typeof(Animator)).AddComponent<Terrorist2>();
-        bomber.SuicideBomberTarget = Trigger<TerroristLocation>(new Vector3(5, 0, 0));
+        bomber = Bomber();
         Engine.Run(0.1f);
         bomber.Die();
         bomber.Die();
@@ -162,9 +170,7 @@ public class VehicleAndBomberTests
 
         // Shot once at his target, before the blast, he counts once and does not blast.
         Level.Load("Level1");
-        bomber = Person("Bomber", new Vector3(15, 0, 0), typeof(NavMeshAgent), typeof(Animator)).AddComponent<Terrorist2>();
-        bomber.SuicideBomberTarget = Trigger<TerroristLocation>(new Vector3(5, 0, 0));
-        bomber.Explosion = Prefab("Explosion");
+        bomber = Bomber();
         Assert.True(RunUntil(() => bomber.GetComponent<Animator>().GetBool("Blast"), 6));
         bomber.Die();
         Engine.Run(0.1f);
