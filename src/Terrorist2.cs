@@ -30,9 +30,7 @@ public class Terrorist2 : MonoBehaviour
     {
         // Humans and Objects are collected once at start, so people or objects spawned later are
         // not hit by the blast.
-        Humans = new HealthOfHuman[FindObjectsOfType(typeof(HealthOfObject)).Length];
         Humans = FindObjectsOfType(typeof(HealthOfHuman)) as HealthOfHuman[];
-        Objects = new HealthOfObject[FindObjectsOfType(typeof(HealthOfObject)).Length];
         Objects = FindObjectsOfType(typeof(HealthOfObject)) as HealthOfObject[];
 
         if (!GetComponent<AudioSource>())
