@@ -207,8 +207,8 @@ public class AICharacters : MonoBehaviour
         }
         else
         {
-            // Random.Range(0, 4) yields 0 to 3, which matches the four idle clips.
-            GetComponent<Animation>().CrossFade(idles[Mathf.CeilToInt(Random.Range(0, 4))], 0.3f);
+            // The int overload of Random.Range excludes its max, so the index stays in range.
+            GetComponent<Animation>().CrossFade(idles[Mathf.CeilToInt(Random.Range(0, idles.Length))], 0.3f);
         }
     }
 

@@ -13,8 +13,8 @@ public class EnemyAnimation : MonoBehaviour {
     void Start () {
         ani = this.GetComponent<Animation>();
         string[] animationPlayed = new string[] { "C_Death_1", "C_Death_2", "C_Death_3" };
-        // The int overload of Random.Range returns 0 to 2, so the index stays in range.
-        ani.Play(animationPlayed[Mathf.CeilToInt(Random.Range(0, 3))]);
+        // The int overload of Random.Range excludes its max, so the index stays in range.
+        ani.Play(animationPlayed[Mathf.CeilToInt(Random.Range(0, animationPlayed.Length))]);
         StartCoroutine("WaitFor5Seconds");
     }
 
