@@ -63,8 +63,8 @@ public class Jeep : MonoBehaviour {
         agent.speed = 4.5f;
     }
     
-    public void ReachDestination(GameObject position){
-        if (position.Equals (CarStopPostionGO)) {
+    public void ReachDestination(GameObject triggerLocation){
+        if (triggerLocation.Equals (CarStopPostionGO)) {
             // The agent is removed so it no longer steers or rotates the body. StopCar checks for
             // it because it may already be gone.
             if (agent)
