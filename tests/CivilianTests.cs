@@ -4,8 +4,8 @@ using Xunit;
 using static Scenes;
 
 /// <summary>
-/// Jobs 7-10: civilians, cars, the civilian bomber, the drug deal and the boss, as AICharacters
-/// chosen by tag and moving between AILocation triggers.
+/// Civilians, cars, the civilian bomber, the drug deal and the boss, as AICharacters chosen by tag
+/// and moving between AILocation triggers.
 /// </summary>
 public class CivilianTests
 {

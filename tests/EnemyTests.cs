@@ -4,7 +4,7 @@ using Xunit;
 using static Scenes;
 
 /// <summary>
-/// Jobs 4, 5, 6, 11, 12, 15 and 16: enemies, allies and projectiles, from their own start.
+/// Enemies, allies and projectiles, from their own start.
 /// </summary>
 public class EnemyTests
 {

@@ -5,7 +5,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Jobs 1-3: level setup, win and loss, through GameManager, Counter and ManageScene.
+/// Level setup, win and loss, through GameManager, Counter and ManageScene.
 /// </summary>
 public class GameTests
 {

@@ -5,7 +5,7 @@ using Xunit;
 using static Scenes;
 
 /// <summary>
-/// Jobs 13, 14, 17 and 18: object and player health, the HUD and the small parts.
+/// Object and player health, the HUD and the small parts.
 /// </summary>
 public class HudTests
 {
