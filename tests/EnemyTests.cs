@@ -258,7 +258,7 @@ public class AllyAndProjectileTests
         rocket = (GameObject)Object.Instantiate(rocketPrefab, new Vector3(0, 30, 10), Quaternion.identity);
         Engine.Run(0.1f);
         rocket.SendMessage("OnControllerColliderHit", new ControllerColliderHit());
-        Engine.Run(0.02f);
+        Engine.Run(Time.deltaTime);
         Assert.False(rocket);
         Assert.True(GameObject.Find("Explosion(Clone)"));
         Assert.Single(Object.FindObjectsOfType(typeof(AudioSource)), s => ((AudioSource)s).isPlaying);

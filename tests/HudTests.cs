@@ -62,7 +62,7 @@ public class HudTests
         Text enemies = GameObject.Find("EnemyLeft").GetComponent<Text>();
         Assert.Equal("4", enemies.text);
         LevelCounter.ShootTerrorist();
-        Engine.Run(0.02f);
+        Engine.Run(Time.deltaTime);
         Assert.Equal("3", enemies.text);
         string fps = GameObject.Find("FPS").GetComponent<Text>().text;
         Assert.StartsWith("Current FPS is : ", fps);
@@ -73,10 +73,10 @@ public class HudTests
         PlayerStatus status = GameObject.Find("PlayerStatus").GetComponent<PlayerStatus>();
         Assert.True(alert.activeSelf && !stealth.activeSelf);
         status.setStealth();
-        Engine.Run(0.02f);
+        Engine.Run(Time.deltaTime);
         Assert.True(!alert.activeSelf && stealth.activeSelf);
         status.setAlert();
-        Engine.Run(0.02f);
+        Engine.Run(Time.deltaTime);
         Assert.True(alert.activeSelf && !stealth.activeSelf);
 
         GameObject.Find("Fade").GetComponent<Fading>().BeginFade(1);
